@@ -759,6 +759,7 @@ namespace ChaosModIV
 										polFrontLeft.Task.AlwaysKeepTask = true;
 
 										police.SirenActive = true;
+										ListOfPoliceCars.Add(police);
 										polDriver.Task.DriveTo(Game.LocalPlayer.Character.Position.Around(0.5f), 25f, false);
 
 										break;
@@ -807,6 +808,7 @@ namespace ChaosModIV
 										police1FrontLeft.Task.AlwaysKeepTask = true;
 
 										police1.SirenActive = true;
+										ListOfPoliceCars.Add(police1);
 										police1Driver.Task.DriveTo(Game.LocalPlayer.Character.Position.Around(0.5f), 25f, false);
 
 										break;
@@ -837,6 +839,7 @@ namespace ChaosModIV
 										police2Shotgunner.Task.AlwaysKeepTask = true;
 
 										police2.SirenActive = true;
+										ListOfPoliceCars.Add(police2);
 										police2Driver.Task.DriveTo(Game.LocalPlayer.Character.Position.Around(0.5f), 25f, false);
 
 										break;
@@ -867,6 +870,7 @@ namespace ChaosModIV
 										police3Shotgunner.Task.AlwaysKeepTask = true;
 
 										police3.SirenActive = true;
+										ListOfPoliceCars.Add(police3);
 										police3Driver.Task.DriveTo(Game.LocalPlayer.Character.Position.Around(0.5f), 25f, false);
 										break;
 									case 4:
@@ -915,6 +919,7 @@ namespace ChaosModIV
 										police4FrontLeft.Task.AlwaysKeepTask = true;
 
 										police4.SirenActive = true;
+										ListOfPoliceCars.Add(police4);
 										police4Driver.Task.DriveTo(Game.LocalPlayer.Character.Position.Around(0.5f), 25f, false);
 										break;
 								}
