@@ -239,7 +239,7 @@ namespace ChaosModIV
                 {
 					Ped[] ped = World.GetAllPeds();
 
-					for (int i = 0; i < ped.Length - 1; i++)
+					for (int i = 0; i < ped.Length; i++)
 					{
 						if (ped[i].isDead && ped[i].HasBeenDamagedBy(Game.LocalPlayer) && !ped[i].Weapons.FromType(Weapon.Heavy_FlameThrower).isPresent)
 						{
@@ -532,11 +532,11 @@ namespace ChaosModIV
 
 			if(AllowChaos)
             {
-				if (ListOfAllFightingPeds.Count - 1 < vMaxFightingPeds)
+				if (ListOfAllFightingPeds.Count < vMaxFightingPeds)
 				{
 					Ped[] ped = World.GetAllPeds();
 
-					for (int i = 0; i < ped.Length - 1; i++)
+					for (int i = 0; i < ped.Length; i++)
 					{
 						if (ped[i].Exists() && ped[i] != Game.LocalPlayer)
 						{
@@ -630,7 +630,7 @@ namespace ChaosModIV
 
 				if (ListOfAllFightingPeds.Count != 0)
 				{
-					for (int i = 0; i < ListOfAllFightingPeds.Count - 1; i++)
+					for (int i = ListOfAllFightingPeds.Count - 1; i >= 0; i--)
 					{
 						if (ListOfAllFightingPeds[i].Exists())
 						{
@@ -703,7 +703,7 @@ namespace ChaosModIV
 
 				if (vEnableExtraPoliceCars)
 				{
-					if (ListOfPoliceCars.Count - 1 < vMaxPoliceCars)
+					if (ListOfPoliceCars.Count < vMaxPoliceCars)
 					{
 						if (!Game.LocalPlayer.Character.isInVehicle() && Game.LocalPlayer.WantedLevel == 0)
 						{
@@ -927,7 +927,7 @@ namespace ChaosModIV
 						}
 						else
 						{
-							for (int i = 0; i < ListOfPoliceCars.Count - 1; i++)
+							for (int i = ListOfPoliceCars.Count - 1; i >= 0; i--)
 							{
 								if (ListOfPoliceCars[i].Exists())
 								{
@@ -947,7 +947,7 @@ namespace ChaosModIV
 					}
 					else
 					{
-						for (int i = 0; i < ListOfPoliceCars.Count - 1; i++)
+						for (int i = ListOfPoliceCars.Count - 1; i >= 0; i--)
 						{
 							if (ListOfPoliceCars[i].Exists())
 							{
@@ -995,7 +995,7 @@ namespace ChaosModIV
 							if (ListOfAllFightingPeds.Count != 0)
 							{
 
-								Ped pedtrack = ListOfAllFightingPeds[rnd.Next(0, ListOfAllFightingPeds.Count - 1)];
+								Ped pedtrack = ListOfAllFightingPeds[rnd.Next(0, ListOfAllFightingPeds.Count)];
 								pilot2.Task.ShootAt(pedtrack, ShootMode.Continuous);
 								pilot2.Task.AlwaysKeepTask = true;
 								pilot3.Task.ShootAt(pedtrack, ShootMode.Continuous);
@@ -1047,9 +1047,9 @@ namespace ChaosModIV
 						}
 					}
 
-					if (ListOfAllFightingPeds.Count - 1 != 0)
+					if (ListOfAllFightingPeds.Count != 0)
 					{
-						for (int i = 0; i < ListOfAllFightingPeds.Count - 1; i++)
+						for (int i = ListOfAllFightingPeds.Count - 1; i >= 0; i--)
 						{
 							if (ListOfAllFightingPeds[i].Exists())
 							{
@@ -1066,9 +1066,9 @@ namespace ChaosModIV
 						}
 					}
 
-					if (ListOfPoliceCars.Count - 1 != 0)
+					if (ListOfPoliceCars.Count != 0)
 					{
-						for (int i = 0; i < ListOfPoliceCars.Count - 1; i++)
+						for (int i = ListOfPoliceCars.Count - 1; i >= 0; i--)
 						{
 							if (ListOfPoliceCars[i].Exists())
 							{
