@@ -27,7 +27,7 @@ namespace GTA
 
 		public static Player LocalPlayer { get; private set; } = new Player();
 
-		public static int Time { get; private set; }
+		internal static int Time { get; private set; }
 
 		public static bool MadDrivers
 		{
