@@ -184,6 +184,20 @@ namespace ChaosModIV
 		{
 			if (vEnableKillFrenzys)
 			{
+				if (!KillFrenzyActive)
+				{
+					// Peds that died before a kill frenzy are marked as counted, so that it counts only its own kills.
+					Ped[] ped = World.GetAllPeds();
+
+					for (int i = 0; i < ped.Length; i++)
+					{
+						if (ped[i].isDead)
+						{
+							ped[i].Weapons.Select(Weapon.Heavy_FlameThrower);
+						}
+					}
+				}
+
 				for (int i = 0; i < ListOfKillFrenzyLocations.Count; i++)
 				{
 					if (Math.Round(ListOfKillFrenzyLocations[i].marker.Position.DistanceTo(Game.LocalPlayer.Character.Position), 1) <= 1.1)
@@ -366,6 +380,7 @@ namespace ChaosModIV
 					if (Game.LocalPlayer.Character.isDead)
                     {
 						currentMarkerIndex = -1;
+						multiplier = 1;
 						timeInSeconds = 0;
 						pedsToKill = 0;
 						copsToKill = 0;

@@ -75,10 +75,16 @@ namespace GTA
 
 		internal Player()
 		{
-			Character = new Ped(new Model(0x6F0783F5), new Vector3());
+			Respawn();
 		}
 
 		public Ped Character { get; private set; }
+
+		// The host's part, and the game's: the player comes back with a new character, as after a death.
+		public void Respawn()
+		{
+			Character = new Ped(new Model(0x6F0783F5), new Vector3());
+		}
 
 		public int Money
 		{

@@ -28,10 +28,14 @@ public class MainTests : IDisposable
 		return main;
 	}
 
-	// Main started, with the player walked into the kill frenzy marker at x, y and out again.
-	ChaosModIV.Main StartKillFrenzy(float x, float y)
+	// Main started, with this many peds killed by the player and the player walked into the kill frenzy marker at x, y and out again.
+	ChaosModIV.Main StartKillFrenzy(float x, float y, int killed = 0)
 	{
 		ChaosModIV.Main main = Start();
+		foreach (Ped ped in AddPeds(Civilian, killed))
+		{
+			ped.Die(Game.LocalPlayer);
+		}
 		Game.LocalPlayer.Character.Position = new Vector3(x, y, 0);
 		Game.Advance(1000);
 		Game.LocalPlayer.Character.Position = new Vector3();
@@ -209,7 +213,7 @@ public class MainTests : IDisposable
 	{
 		foreach (var (x, y, goal) in new[] { (10.19f, 1048.75f, "Kill \\d+ Peds in \\d+ Seconds!"), (-267.09f, -17.06f, "Kill \\d+ Cops in \\d+ Seconds!"), (-1012.37f, 1866.77f, "To get points kill the most peds in \\d+ Seconds!") })
 		{
-			ChaosModIV.Main main = StartKillFrenzy(x, y);
+			ChaosModIV.Main main = StartKillFrenzy(x, y, 80);
 			Assert.Empty(World.Blips);
 			Assert.Contains("sound KillFrenzy.wav played at volume 0.3", Said());
 			string frame = Frame(main);
@@ -266,5 +270,18 @@ public class MainTests : IDisposable
 			Assert.Contains("sound " + sound, Said());
 			Assert.Contains(text, Frame(main));
 		}
+
+		// Dying in the frenzy with the multiplier at 2: the next frenzy counts each ped as one again.
+		Game.LocalPlayer.Character.Die();
+		Game.Advance(1000);
+		Game.LocalPlayer.Respawn();
+		Game.LocalPlayer.Character.Position = new Vector3(-1012.37f, 1866.77f, 0);
+		Game.Advance(1000);
+		foreach (Ped ped in AddPeds(Civilian, 29))
+		{
+			ped.Die(Game.LocalPlayer);
+		}
+		Game.Advance(1000);
+		Assert.DoesNotContain("30PeopleDown.wav", Said());
 	}
 }
