@@ -32,10 +32,7 @@ public class MainTests : IDisposable
 	ChaosModIV.Main StartKillFrenzy(float x, float y, int killed = 0)
 	{
 		ChaosModIV.Main main = Start();
-		foreach (Ped ped in AddPeds(Civilian, killed))
-		{
-			ped.Die(Game.LocalPlayer);
-		}
+		AddKilledPeds(Civilian, killed);
 		Game.LocalPlayer.Character.Position = new Vector3(x, y, 0);
 		Game.Advance(1000);
 		Game.LocalPlayer.Character.Position = new Vector3();
@@ -45,6 +42,14 @@ public class MainTests : IDisposable
 	Ped[] AddPeds(Model model, int count)
 	{
 		return Enumerable.Range(0, count).Select(i => new Ped(model, new Vector3(i, 5, 0))).ToArray();
+	}
+
+	void AddKilledPeds(Model model, int count)
+	{
+		foreach (Ped ped in AddPeds(model, count))
+		{
+			ped.Die(Game.LocalPlayer);
+		}
 	}
 
 	// What was printed since the last call.
@@ -227,10 +232,7 @@ public class MainTests : IDisposable
 	{
 		ChaosModIV.Main main = StartKillFrenzy(10.19f, 1048.75f);
 		Match goal = Regex.Match(Frame(main), "Kill (\\d+) Peds in (\\d+) Seconds!");
-		foreach (Ped ped in AddPeds(Civilian, int.Parse(goal.Groups[1].Value)))
-		{
-			ped.Die(Game.LocalPlayer);
-		}
+		AddKilledPeds(Civilian, int.Parse(goal.Groups[1].Value));
 		Game.LocalPlayer.WantedLevel = 2;
 		Game.Advance(1000);
 		Assert.Contains("sound FrenzyPassed.wav", Said());
@@ -258,14 +260,10 @@ public class MainTests : IDisposable
 		foreach (var (x, y, model, count, sound, text) in new[] { (10.19f, 1048.75f, Cop, 20, "CopKilla.wav", "COP KILLA!"), (-1012.37f, 1866.77f, Civilian, 30, "30PeopleDown.wav", "MULTIPLIER TIMES 2!") })
 		{
 			ChaosModIV.Main main = StartKillFrenzy(x, y);
-			Ped[] peds = AddPeds(model, count);
-			foreach (Ped ped in peds.Take(count - 1))
-			{
-				ped.Die(Game.LocalPlayer);
-			}
+			AddKilledPeds(model, count - 1);
 			Game.Advance(1000);
 			Assert.DoesNotContain(sound, Said());
-			peds.Last().Die(Game.LocalPlayer);
+			AddKilledPeds(model, 1);
 			Game.Advance(1000);
 			Assert.Contains("sound " + sound, Said());
 			Assert.Contains(text, Frame(main));
@@ -277,10 +275,7 @@ public class MainTests : IDisposable
 		Game.LocalPlayer.Respawn();
 		Game.LocalPlayer.Character.Position = new Vector3(-1012.37f, 1866.77f, 0);
 		Game.Advance(1000);
-		foreach (Ped ped in AddPeds(Civilian, 29))
-		{
-			ped.Die(Game.LocalPlayer);
-		}
+		AddKilledPeds(Civilian, 29);
 		Game.Advance(1000);
 		Assert.DoesNotContain("30PeopleDown.wav", Said());
 	}
