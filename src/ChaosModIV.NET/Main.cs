@@ -735,43 +735,43 @@ namespace ChaosModIV
 										police.Repair();
 										Ped polDriver = police.CreatePedOnSeat(VehicleSeat.Driver, new Model(3290204350u));
 										Ped polShotgunner = police.CreatePedOnSeat(VehicleSeat.RightFront, new Model(3290204350u));
-										Ped polFrontRight = police.CreatePedOnSeat(VehicleSeat.LeftRear, new Model(3290204350u));
-										Ped polFrontLeft = police.CreatePedOnSeat(VehicleSeat.RightRear, new Model(3290204350u));
+										Ped polLeftRear = police.CreatePedOnSeat(VehicleSeat.LeftRear, new Model(3290204350u));
+										Ped polRightRear = police.CreatePedOnSeat(VehicleSeat.RightRear, new Model(3290204350u));
 
 										polDriver.Weapons.Select(Weapon.Rifle_M4);
 										polDriver.BlockWeaponSwitching = true;
 										polShotgunner.Weapons.Select(Weapon.Rifle_M4);
 										polShotgunner.BlockWeaponSwitching = true;
-										polFrontRight.Weapons.Select(Weapon.Rifle_M4);
-										polFrontRight.BlockWeaponSwitching = true;
-										polFrontLeft.Weapons.Select(Weapon.Rifle_M4);
-										polFrontLeft.BlockWeaponSwitching = true;
+										polLeftRear.Weapons.Select(Weapon.Rifle_M4);
+										polLeftRear.BlockWeaponSwitching = true;
+										polRightRear.Weapons.Select(Weapon.Rifle_M4);
+										polRightRear.BlockWeaponSwitching = true;
 
 										polDriver.RelationshipGroup = RelationshipGroup.Cop;
 										polShotgunner.RelationshipGroup = RelationshipGroup.Cop;
-										polFrontRight.RelationshipGroup = RelationshipGroup.Cop;
-										polFrontLeft.RelationshipGroup = RelationshipGroup.Cop;
+										polLeftRear.RelationshipGroup = RelationshipGroup.Cop;
+										polRightRear.RelationshipGroup = RelationshipGroup.Cop;
 
 										polDriver.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
 										polShotgunner.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
-										polFrontRight.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
-										polFrontLeft.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
+										polLeftRear.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
+										polRightRear.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
 
 										polShotgunner.WillDoDrivebys = true;
-										polFrontRight.WillDoDrivebys = true;
-										polFrontLeft.WillDoDrivebys = true;
+										polLeftRear.WillDoDrivebys = true;
+										polRightRear.WillDoDrivebys = true;
 
 										polDriver.SetPathfinding(true, true, true);
 										polShotgunner.SetPathfinding(true, true, true);
-										polFrontRight.SetPathfinding(true, true, true);
-										polFrontLeft.SetPathfinding(true, true, true);
+										polLeftRear.SetPathfinding(true, true, true);
+										polRightRear.SetPathfinding(true, true, true);
 
 										polShotgunner.Task.FightAgainstHatedTargets(100f);
 										polShotgunner.Task.AlwaysKeepTask = true;
-										polFrontRight.Task.FightAgainstHatedTargets(100f);
-										polFrontRight.Task.AlwaysKeepTask = true;
-										polFrontLeft.Task.FightAgainstHatedTargets(100f);
-										polFrontLeft.Task.AlwaysKeepTask = true;
+										polLeftRear.Task.FightAgainstHatedTargets(100f);
+										polLeftRear.Task.AlwaysKeepTask = true;
+										polRightRear.Task.FightAgainstHatedTargets(100f);
+										polRightRear.Task.AlwaysKeepTask = true;
 
 										police.SirenActive = true;
 										ListOfPoliceCars.Add(police);
@@ -784,43 +784,43 @@ namespace ChaosModIV
 										police1.Repair();
 										Ped police1Driver = police1.CreatePedOnSeat(VehicleSeat.Driver, new Model(3290204350u));
 										Ped police1Shotgunner = police1.CreatePedOnSeat(VehicleSeat.RightFront, new Model(3290204350u));
-										Ped police1FrontRight = police1.CreatePedOnSeat(VehicleSeat.LeftRear, new Model(3290204350u));
-										Ped police1FrontLeft = police1.CreatePedOnSeat(VehicleSeat.RightRear, new Model(3290204350u));
+										Ped police1LeftRear = police1.CreatePedOnSeat(VehicleSeat.LeftRear, new Model(3290204350u));
+										Ped police1RightRear = police1.CreatePedOnSeat(VehicleSeat.RightRear, new Model(3290204350u));
 
 										police1Driver.Weapons.Select(Weapon.Rifle_M4);
 										police1Driver.BlockWeaponSwitching = true;
 										police1Shotgunner.Weapons.Select(Weapon.Rifle_M4);
 										police1Shotgunner.BlockWeaponSwitching = true;
-										police1FrontRight.Weapons.Select(Weapon.Rifle_M4);
-										police1FrontRight.BlockWeaponSwitching = true;
-										police1FrontLeft.Weapons.Select(Weapon.Rifle_M4);
-										police1FrontLeft.BlockWeaponSwitching = true;
+										police1LeftRear.Weapons.Select(Weapon.Rifle_M4);
+										police1LeftRear.BlockWeaponSwitching = true;
+										police1RightRear.Weapons.Select(Weapon.Rifle_M4);
+										police1RightRear.BlockWeaponSwitching = true;
 
 										police1Driver.RelationshipGroup = RelationshipGroup.Cop;
 										police1Shotgunner.RelationshipGroup = RelationshipGroup.Cop;
-										police1FrontRight.RelationshipGroup = RelationshipGroup.Cop;
-										police1FrontLeft.RelationshipGroup = RelationshipGroup.Cop;
+										police1LeftRear.RelationshipGroup = RelationshipGroup.Cop;
+										police1RightRear.RelationshipGroup = RelationshipGroup.Cop;
 
 										police1Driver.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
 										police1Shotgunner.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
-										police1FrontRight.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
-										police1FrontLeft.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
+										police1LeftRear.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
+										police1RightRear.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
 
 										police1Shotgunner.WillDoDrivebys = true;
-										police1FrontRight.WillDoDrivebys = true;
-										police1FrontLeft.WillDoDrivebys = true;
+										police1LeftRear.WillDoDrivebys = true;
+										police1RightRear.WillDoDrivebys = true;
 
 										police1Driver.SetPathfinding(true, true, true);
 										police1Shotgunner.SetPathfinding(true, true, true);
-										police1FrontRight.SetPathfinding(true, true, true);
-										police1FrontLeft.SetPathfinding(true, true, true);
+										police1LeftRear.SetPathfinding(true, true, true);
+										police1RightRear.SetPathfinding(true, true, true);
 
 										police1Shotgunner.Task.FightAgainstHatedTargets(100f);
 										police1Shotgunner.Task.AlwaysKeepTask = true;
-										police1FrontRight.Task.FightAgainstHatedTargets(100f);
-										police1FrontRight.Task.AlwaysKeepTask = true;
-										police1FrontLeft.Task.FightAgainstHatedTargets(100f);
-										police1FrontLeft.Task.AlwaysKeepTask = true;
+										police1LeftRear.Task.FightAgainstHatedTargets(100f);
+										police1LeftRear.Task.AlwaysKeepTask = true;
+										police1RightRear.Task.FightAgainstHatedTargets(100f);
+										police1RightRear.Task.AlwaysKeepTask = true;
 
 										police1.SirenActive = true;
 										ListOfPoliceCars.Add(police1);
@@ -894,44 +894,44 @@ namespace ChaosModIV
 										police4.Repair();
 										Ped police4Driver = police4.CreatePedOnSeat(VehicleSeat.Driver, new Model(2776029317u));
 										Ped police4Shotgunner = police4.CreatePedOnSeat(VehicleSeat.RightFront, new Model(2776029317u));
-										Ped police4FrontRight = police4.CreatePedOnSeat(VehicleSeat.LeftRear, new Model(2776029317u));
-										Ped police4FrontLeft = police4.CreatePedOnSeat(VehicleSeat.RightRear, new Model(2776029317u));
+										Ped police4LeftRear = police4.CreatePedOnSeat(VehicleSeat.LeftRear, new Model(2776029317u));
+										Ped police4RightRear = police4.CreatePedOnSeat(VehicleSeat.RightRear, new Model(2776029317u));
 
 
 										police4Driver.Weapons.Select(Weapon.Rifle_M4);
 										police4Driver.BlockWeaponSwitching = true;
 										police4Shotgunner.Weapons.Select(Weapon.Rifle_M4);
 										police4Shotgunner.BlockWeaponSwitching = true;
-										police4FrontRight.Weapons.Select(Weapon.Rifle_M4);
-										police4FrontRight.BlockWeaponSwitching = true;
-										police4FrontLeft.Weapons.Select(Weapon.Rifle_M4);
-										police4FrontLeft.BlockWeaponSwitching = true;
+										police4LeftRear.Weapons.Select(Weapon.Rifle_M4);
+										police4LeftRear.BlockWeaponSwitching = true;
+										police4RightRear.Weapons.Select(Weapon.Rifle_M4);
+										police4RightRear.BlockWeaponSwitching = true;
 
 										police4Driver.RelationshipGroup = RelationshipGroup.Cop;
 										police4Shotgunner.RelationshipGroup = RelationshipGroup.Cop;
-										police4FrontRight.RelationshipGroup = RelationshipGroup.Cop;
-										police4FrontLeft.RelationshipGroup = RelationshipGroup.Cop;
+										police4LeftRear.RelationshipGroup = RelationshipGroup.Cop;
+										police4RightRear.RelationshipGroup = RelationshipGroup.Cop;
 
 										police4Driver.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
 										police4Shotgunner.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
-										police4FrontRight.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
-										police4FrontLeft.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
+										police4LeftRear.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
+										police4RightRear.Accuracy = rnd.Next(vAccuracyRandomMinimum, vAccuracyRandomMaximum);
 
 										police4Shotgunner.WillDoDrivebys = true;
-										police4FrontRight.WillDoDrivebys = true;
-										police4FrontLeft.WillDoDrivebys = true;
+										police4LeftRear.WillDoDrivebys = true;
+										police4RightRear.WillDoDrivebys = true;
 
 										police4Driver.SetPathfinding(true, true, true);
 										police4Shotgunner.SetPathfinding(true, true, true);
-										police4FrontRight.SetPathfinding(true, true, true);
-										police4FrontLeft.SetPathfinding(true, true, true);
+										police4LeftRear.SetPathfinding(true, true, true);
+										police4RightRear.SetPathfinding(true, true, true);
 
 										police4Shotgunner.Task.FightAgainstHatedTargets(100f);
 										police4Shotgunner.Task.AlwaysKeepTask = true;
-										police4FrontRight.Task.FightAgainstHatedTargets(100f);
-										police4FrontRight.Task.AlwaysKeepTask = true;
-										police4FrontLeft.Task.FightAgainstHatedTargets(100f);
-										police4FrontLeft.Task.AlwaysKeepTask = true;
+										police4LeftRear.Task.FightAgainstHatedTargets(100f);
+										police4LeftRear.Task.AlwaysKeepTask = true;
+										police4RightRear.Task.FightAgainstHatedTargets(100f);
+										police4RightRear.Task.AlwaysKeepTask = true;
 
 										police4.SirenActive = true;
 										ListOfPoliceCars.Add(police4);
