@@ -1145,8 +1145,8 @@ namespace ChaosModIV
         private bool AllowChaos;
         private bool AllowDrawing;
 
-        private static int rowPlayerID = GTA.Native.Function.Call<int>("GET_PLAYER_ID");
-        private static int PlayerID = GTA.Native.Function.Call<int>("CONVERT_INT_TO_PLAYERINDEX", rowPlayerID);
+        private static int rawPlayerID = GTA.Native.Function.Call<int>("GET_PLAYER_ID");
+        private static int PlayerID = GTA.Native.Function.Call<int>("CONVERT_INT_TO_PLAYERINDEX", rawPlayerID);
         private bool ChallengeActive;
         private bool SoundTemp;
         private bool SoundTemp2;
