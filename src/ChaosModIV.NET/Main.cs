@@ -1267,8 +1267,7 @@ namespace ChaosModIV
 
         private string DoFormat(string myString)
         {
-            var s = string.Format("{0:00:00}", myString);
-            return s;
+            return string.Format("{0:00:00}", myString);
         }
 
         private string ConvertToTimeFormat(int seconds)
